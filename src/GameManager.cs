@@ -46,7 +46,7 @@ public class GameManager : MonoBehaviour
             List<Tile> path = Grid.inst.LineDraw(a, b);
             foreach(Tile i in path)
             {
-                if(i.BoardType == TileType.MOUNTAIN)
+                if(i != null && i.BoardType == TileType.MOUNTAIN)
                 { return false; }
             }
             return true;
@@ -188,12 +188,12 @@ public class GameManager : MonoBehaviour
                 {
                     mounts.Add(Grid.inst.TileAt(y));
                     List<Tile> n = Grid.inst.Neighbours(Grid.inst.TileAt(y));
-                    // The int overload excludes n.Count - 1, so the last neighbour is never
-                    // picked. If no picked neighbour is EMPTY, this loop never ends.
+                    // Scans on from a random neighbour to the first EMPTY one. If none is left,
+                    // j reaches n.Count and the range stays on its tile.
                     int j = Random.Range(0, n.Count-1);
                     while(j < n.Count &&  n[j].BoardType != TileType.EMPTY )
                     {
-                        j = Random.Range(0, n.Count - 1);                    
+                        j++;
                     }
                     if(j < n.Count)
                     { y = n[j].index; }
@@ -211,7 +211,7 @@ public class GameManager : MonoBehaviour
         public void RefreshWorld()
         {
             int y = Random.Range(0, Grid.inst.mapHeight - 1);
-            int x = Random.Range(-((Grid.inst.mapWidth - 1) / 2), -((Grid.inst.mapWidth - 1) / 2) - Grid.inst.mapHeight - 1);
+            int x = Random.Range(-((Grid.inst.mapWidth - 1) / 2), -((Grid.inst.mapWidth - 1) / 2) - Grid.inst.mapHeight);
             PlayerBase = new CubeIndex(0, y, -y);
             AlliedBase = new CubeIndex(Grid.inst.mapWidth - 1, -(Grid.inst.mapWidth - 1) - x, x);
             // Straight-line half-diagonal of the map, truncated to int. For example, 10 x 10 gives
@@ -235,7 +235,7 @@ public class GameManager : MonoBehaviour
         {
             // The upper bound is lower than the lower bound, so Random.Range returns values from
             // that reversed span.
-            int y = Random.Range(-x/2, -(x / 2) - Grid.inst.mapHeight - 1);
+            int y = Random.Range(-x/2, -(x / 2) - Grid.inst.mapHeight);
             return new CubeIndex(x, -x - y, y);
         }
     }
