@@ -346,9 +346,9 @@ public class Grid : MonoBehaviour
 	/// <param name="b">Tile B.</param>
 	public static int Distance(CubeIndex a, CubeIndex b)
 	{
-		// Sum of the absolute cube differences. For example, (0,0,0) to (1,-1,0) gives 2, and
-		// (0,0,0) to (2,-1,-1) gives 4.
-		return (Mathf.Abs(a.x - b.x) + Mathf.Abs(a.y - b.y) + Mathf.Abs(a.z - b.z));
+		// Half the sum of the absolute cube differences. For example, (0,0,0) to (1,-1,0) gives 1,
+		// and (0,0,0) to (2,-1,-1) gives 2.
+		return (Mathf.Abs(a.x - b.x) + Mathf.Abs(a.y - b.y) + Mathf.Abs(a.z - b.z)) / 2;
 	}
 
 	/// <summary>
@@ -383,8 +383,7 @@ public class Grid : MonoBehaviour
 		// Max(N, 1) avoids a divide by zero when both tiles are the same; the loop then adds just
 		// that one tile.
 		float step = 1.0f / Mathf.Max(N, 1);
-		// Takes N + 1 samples with N from Distance, so neighbouring samples can round to the same
-		// tile and the list can hold one tile twice in a row.
+		// Takes N + 1 samples, one for each tile of the line from start to end.
 		for (int i = 0; i <= N; i++) {
 			// TileAt returns null for a rounded index outside the grid, so callers must allow null
 			// entries.
