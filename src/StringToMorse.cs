@@ -54,7 +54,7 @@ public class StringToMorse : MonoBehaviour {
                     str += $"• − − −";
                     break;
                 case 'k':
-                    str += $"− • -";
+                    str += $"− • −";
                     break;
                 case 'l':
                     str += $"• − • •";
@@ -81,7 +81,7 @@ public class StringToMorse : MonoBehaviour {
                     str += $"• • •";
                     break;
                 case 't':
-                    str += $"-";
+                    str += $"−";
                     break;
                 case 'u':
                     str += $"• • −";
