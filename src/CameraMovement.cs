@@ -67,9 +67,8 @@ public class CameraMovement : MonoBehaviour
                     Cam.transform.localEulerAngles = new Vector3(XClampMax, 0f, 0f);
                 }              
             }
-            // This reads world eulerAngles while the other checks read local ones. Only downward
-            // angles under 180 are snapped to XClampMin.
-            if (Cam.transform.eulerAngles.x > XClampMin)
+            // Only downward angles under 180 are snapped to XClampMin.
+            if (Cam.transform.localEulerAngles.x > XClampMin)
             {
                 if(Cam.transform.localEulerAngles.x < 180)
                 {
