@@ -37,10 +37,22 @@ public class EndGameTests
         Assert.DoesNotContain(Grid.inst.TileAt(enemy.targetTileIndices), enemy.territory);
     }
 
+    // Whether the enemy can reach the player's HQ: mountains may wall it in.
+    static bool Reachable()
+    {
+        HashSet<Tile> seen = new HashSet<Tile> { Grid.inst.TileAt(GameManager.inst.g.EnemyBase) };
+        Queue<Tile> queue = new Queue<Tile>(seen);
+        while (queue.Count > 0)
+            foreach (Tile n in Grid.inst.Neighbours(queue.Dequeue()))
+                if (n.BoardType != TileType.MOUNTAIN && seen.Add(n))
+                    queue.Enqueue(n);
+        return seen.Contains(Grid.inst.TileAt(GameManager.inst.g.PlayerBase));
+    }
+
     [Fact]
     public void WithNoInputTheEnemyTakesThePlayersHQAndTheGameIsLost()
     {
-        Play.StartFogged();
+        do { Play.StartFogged(); } while (!Reachable());
         GameManager manager = GameManager.inst;
         string log = "";
         for (int frame = 0; !manager.Lose.gameObject.activeSelf; frame++)

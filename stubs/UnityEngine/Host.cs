@@ -130,16 +130,7 @@ namespace UnityEngine
             Input.inputString = "";
         }
 
-        static List<MonoBehaviour> Behaviours()
-        {
-            List<MonoBehaviour> list = new List<MonoBehaviour>();
-            foreach (GameObject go in GameObject.all)
-            {
-                if (!go.activeInHierarchy) { continue; }
-                foreach (Component c in go.components) { if (c is MonoBehaviour b) { list.Add(b); } }
-            }
-            return list;
-        }
+        static MonoBehaviour[] Behaviours() { return Object.FindObjectsOfType<MonoBehaviour>(); }
 
         static void Send(string message)
         {

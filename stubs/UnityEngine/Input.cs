@@ -6,9 +6,7 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None, Backspace, Return, Escape, Space,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        Mouse0, Mouse1, Mouse2
+        Backspace, Return, Alpha1, Alpha2, Alpha3, Alpha4, Mouse0, Mouse1
     }
 
     public static class Input
@@ -40,8 +38,7 @@ namespace UnityEngine
 
         public static float deltaTime { get { return 0.02f; } }
         public static float unscaledDeltaTime { get { return 0.02f; } }
-        public static float time { get { return (float)now; } }
-        public static int frameCount { get; internal set; }
+        internal static int frameCount;
     }
 
     public static class Debug

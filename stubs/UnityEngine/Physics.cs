@@ -13,7 +13,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public float distance;
         public Collider collider;
     }
 
@@ -82,19 +81,13 @@ namespace UnityEngine
         {
             hitInfo = new RaycastHit();
             float best = -1f;
-            foreach (GameObject go in GameObject.all)
+            foreach (Collider collider in Object.FindObjectsOfType<Collider>())
             {
-                if (!go.activeInHierarchy) { continue; }
-                foreach (Component c in go.components)
+                float d = collider.enabled ? collider.Cast(ray) : -1f;
+                if (d > 0 && (best < 0 || d < best))
                 {
-                    Collider collider = c as Collider;
-                    if (collider == null || !collider.enabled) { continue; }
-                    float d = collider.Cast(ray);
-                    if (d > 0 && (best < 0 || d < best))
-                    {
-                        best = d;
-                        hitInfo = new RaycastHit { point = ray.origin + ray.direction * d, distance = d, collider = collider };
-                    }
+                    best = d;
+                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * d, collider = collider };
                 }
             }
             return best > 0;

@@ -68,16 +68,9 @@ namespace UnityEngine
     {
         public float fieldOfView = 60f;
 
-        public static Camera main { get { return FindEnabled(); } }
-
-        static Camera FindEnabled()
+        public static Camera main
         {
-            foreach (GameObject go in GameObject.all)
-            {
-                Camera c = go.GetComponent<Camera>();
-                if (c && c.enabled && go.activeInHierarchy) { return c; }
-            }
-            return null;
+            get { return System.Array.Find(FindObjectsOfType<Camera>(), c => c.enabled); }
         }
 
         public Ray ScreenPointToRay(Vector3 position)
@@ -102,7 +95,7 @@ namespace UnityEngine
         public static int height = 600;
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft }
 
     public class GUIStyleState
     {
