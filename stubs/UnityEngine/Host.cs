@@ -89,7 +89,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in Behaviours())
             {
-                if (!b.started && b.enabled) { b.started = true; Send(b, "Start"); }
+                if (b.awake && !b.started && b.enabled) { b.started = true; Send(b, "Start"); }
             }
             Send("FixedUpdate");
             Send("Update");
