@@ -227,12 +227,13 @@ public class CameraMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// Enables Morse recording after a short delay. This coroutine is started only by view 1.
+    /// Enables Morse recording after a short delay, if view 1 is still the one chosen. This
+    /// coroutine is started only by view 1.
     /// </summary>
     IEnumerator DelayedWaiting()
     {
         yield return new WaitForSeconds(.2f);
-        MorseMiniGameReference.IsReCording(true);
+        MorseMiniGameReference.IsReCording(current == 1);
         yield break;
     }
 }

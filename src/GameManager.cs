@@ -111,10 +111,10 @@ public class GameManager : MonoBehaviour
                     range = Grid.inst.TilesInRange(placed[i], j);
                     foreach(Tile o in range)
                     {
-                        // Each neighbouring node o within radius 1 to 6 can get a wire to
+                        // Each node o at exactly radius j (1 to 6) can get one wire from
                         // placed[i]. Each o accepts up to three incoming wires, counting 0 to 2
                         // before the increment.
-                        if (placed.Contains(o) && placed[i] != o )
+                        if (placed.Contains(o) && placed[i] != o && Grid.Distance(placed[i].index, o.index) == j)
                         {
                             int num;
                             if (!visited.TryGetValue(o, out num))
@@ -130,9 +130,9 @@ public class GameManager : MonoBehaviour
                                 }
                                 else
                                 {
-                                    // A blocked line or a full node stops the scan of the current
-                                    // radius. The next radius is still scanned.
-                                    break;
+                                    // A blocked line or a full node gets no wire; the rest of the
+                                    // radius is still scanned.
+                                    continue;
                                 }
                             }
                         }
@@ -266,9 +266,8 @@ public class GameManager : MonoBehaviour
         enemy = new GridSearch.ExpandingEntities();
         enemy.startTileIndices = g.EnemyBase;
         enemy.h = GridSearch.EulerDistance;
-        // The int overload excludes the last index, so the final outpost is never the first
-        // target.
-        enemy.targetTileIndices = g.Outposts[Random.Range(0, g.Outposts.Count - 1)];
+        // The int overload excludes its upper bound, so Count makes every outpost a possible target.
+        enemy.targetTileIndices = g.Outposts[Random.Range(0, g.Outposts.Count)];
         enemy.refreshRate = 6f;
         enemy.Type = TileType.ENEMY;
         // The base tile is added, then the range, which may list it again.
@@ -286,11 +285,11 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public static void GetNewOutpost()
     {
-        int i = Random.Range(0, inst.g.Outposts.Count - 1);
+        int i = Random.Range(0, inst.g.Outposts.Count);
         int j = 0;
         while (inst.enemy.territory.Contains( Grid.inst.TileAt(inst.g.Outposts[i])))
         {
-            i = Random.Range(0, inst.g.Outposts.Count - 1);
+            i = Random.Range(0, inst.g.Outposts.Count);
             j++;
             if (j > 5)
             { return; }

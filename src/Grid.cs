@@ -718,8 +718,12 @@ public class Grid : MonoBehaviour
 		Tile hexScript;
 		
 		
-		// Start at the origin
-		Vector3 gridOffset = Vector3.zero;
+		// Store current grid position
+		Vector3 gridOffset = transform.position;
+		
+		// Store current grids position information and add to offset
+		float savedX = gridOffset.x;
+		float savedZ = gridOffset.z;
 
 		// Get Larger of Map Width and Height
 		int size = Mathf.Max(mapWidth, mapHeight);
@@ -742,6 +746,8 @@ public class Grid : MonoBehaviour
 					gridOffset.z = hexRadius * 3f / 2f * z;
 					break;
 				}
+				gridOffset.x += savedX;
+				gridOffset.z += savedZ;
 				
 				hexScript = CreateHexGO(gridOffset, "Hex[" + x + "," + z + "," + (-x - z) + "]");
 				

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -19,6 +21,31 @@ public class StartTests
             Assert.True(wire.GetComponent<CapsuleCollider>().enabled);
         Assert.All(Grid.inst.TilesInRange(g.PlayerBase, 2), t => Assert.False(t.FogOfWar));
         Assert.StartsWith("camera: DefaultStation (0.00 off)", Room.Screen());
+    }
+
+    [Fact]
+    public void EachNodeIsWiredOnceToEveryNodeWithinSixOnAClearLineUntilThatNodeHasThree()
+    {
+        for (int i = 0; i < 20; i++)
+        {
+            Play.Start();
+            GameManager.GameWorld g = GameManager.inst.g;
+            // Wired again now that the HQs are painted, so the lines are clear or blocked as read here.
+            g.GenerateOutposts(50, 4);
+            List<Tile> nodes = g.Outposts.Concat(new[] { g.PlayerBase, g.AlliedBase }).Select(c => Grid.inst.TileAt(c)).ToList();
+            if (nodes.Distinct().Count() < nodes.Count) continue; // an outpost on an HQ is wired from twice
+            foreach (Tile a in nodes)
+                foreach (Tile b in nodes.Where(b => b != a))
+                {
+                    int wires = g.Wires.Count(w => w.start == a && w.end == b);
+                    if (Grid.Distance(a.index, b.index) > 6 || !g.HasMountain(a, b))
+                        Assert.Equal(0, wires);
+                    else if (g.Wires.Count(w => w.end == b) < 3)
+                        Assert.Equal(1, wires);
+                    else
+                        Assert.InRange(wires, 0, 1);
+                }
+        }
     }
 
     [Fact]
