@@ -179,7 +179,7 @@ public class CameraMovement : MonoBehaviour
 
             GetComponent<MouseInput>().ToggleMouseVisibility(false);
 
-            MorseMiniGameReference.IsReCording(false);
+            MorseMiniGameReference.SetRecording(false);
         }
 
         //Radio
@@ -192,7 +192,7 @@ public class CameraMovement : MonoBehaviour
 
             GetComponent<MouseInput>().ToggleMouseVisibility(true);
 
-            MorseMiniGameReference.IsReCording(false);
+            MorseMiniGameReference.SetRecording(false);
         }
 
         //Pigeon Perch
@@ -203,7 +203,7 @@ public class CameraMovement : MonoBehaviour
             AllowRotation = false;
             current = 4;
 
-            MorseMiniGameReference.IsReCording(false);
+            MorseMiniGameReference.SetRecording(false);
 
             GetComponent<MouseInput>().ToggleMouseVisibility(false);
 
@@ -222,7 +222,7 @@ public class CameraMovement : MonoBehaviour
 
             GetComponent<MouseInput>().ToggleMouseVisibility(true);
 
-            MorseMiniGameReference.IsReCording(false);
+            MorseMiniGameReference.SetRecording(false);
         }
     }
 
@@ -233,7 +233,7 @@ public class CameraMovement : MonoBehaviour
     IEnumerator DelayedWaiting()
     {
         yield return new WaitForSeconds(.2f);
-        MorseMiniGameReference.IsReCording(current == 1);
+        MorseMiniGameReference.SetRecording(current == 1);
         yield break;
     }
 }

@@ -39,10 +39,9 @@ public class GameManager : MonoBehaviour
             return i;
         }
 
-        public bool HasMountain(Tile a, Tile b)
+        public bool IsLineClear(Tile a, Tile b)
         {
-            // Returns true only when no tile on the line between a and b is a mountain. In effect
-            // it reports a clear line despite its name.
+            // Returns true only when no tile on the line between a and b is a mountain.
             List<Tile> path = Grid.inst.LineDraw(a, b);
             foreach(Tile i in path)
             {
@@ -123,7 +122,7 @@ public class GameManager : MonoBehaviour
                             }
                             if (visited.TryGetValue(o, out num))
                             {
-                                if (num <= 2 && HasMountain(placed[i], o))
+                                if (num <= 2 && IsLineClear(placed[i], o))
                                 {
                                     Wires.Add(new Wire(placed[i], o));
                                     visited[o] = num + 1;
@@ -183,11 +182,11 @@ public class GameManager : MonoBehaviour
                 // east edge. Random.Range with ints excludes the upper bound.
                 int start = Mathf.Clamp((bound1.index.x + bound2.index.x) / 2, 0,  Grid.inst.mapWidth- 1);
                 int x = Random.Range(start, Grid.inst.mapWidth - 1);
-                CubeIndex y = PrinterScannerr(x);
+                CubeIndex current = RandomIndexInColumn(x);
                 for (int i = 0; i < rangeLength; i++)
                 {
-                    mounts.Add(Grid.inst.TileAt(y));
-                    List<Tile> n = Grid.inst.Neighbours(Grid.inst.TileAt(y));
+                    mounts.Add(Grid.inst.TileAt(current));
+                    List<Tile> n = Grid.inst.Neighbours(Grid.inst.TileAt(current));
                     // Scans on from a random neighbour to the first EMPTY one. If none is left,
                     // j reaches n.Count and the range stays on its tile.
                     int j = Random.Range(0, n.Count-1);
@@ -196,7 +195,7 @@ public class GameManager : MonoBehaviour
                         j++;
                     }
                     if(j < n.Count)
-                    { y = n[j].index; }
+                    { current = n[j].index; }
                 }
                 foreach(Tile t in mounts)
                 {
@@ -217,12 +216,12 @@ public class GameManager : MonoBehaviour
             // Straight-line half-diagonal of the map, truncated to int. For example, 10 x 10 gives
             // sqrt(50), which becomes 7.
             int dist = (int)Mathf.Pow((Mathf.Pow((int)Grid.inst.mapHeight/2, 2) + Mathf.Pow((int)Grid.inst.mapWidth/2, 2)),0.5f);
-            EnemyBase = PrinterScannerr(Grid.inst.mapWidth / 2);
+            EnemyBase = RandomIndexInColumn(Grid.inst.mapWidth / 2);
             // Re-rolls while the enemy base is at least dist from both other bases, so it ends up
             // nearer than dist to at least one of them.
             while( cube_distance(EnemyBase, PlayerBase) >=  dist && cube_distance(EnemyBase, AlliedBase) >= dist)
             {
-                EnemyBase = PrinterScannerr(Grid.inst.mapWidth / 2);
+                EnemyBase = RandomIndexInColumn(Grid.inst.mapWidth / 2);
                 print("here");
                 print(EnemyBase);
             }
@@ -231,7 +230,7 @@ public class GameManager : MonoBehaviour
             GenerateOutposts(50, 4);
         }
 
-        public CubeIndex PrinterScannerr(int x)
+        public CubeIndex RandomIndexInColumn(int x)
         {
             // The upper bound is lower than the lower bound, so Random.Range returns values from
             // that reversed span.
@@ -265,7 +264,7 @@ public class GameManager : MonoBehaviour
         Grid.inst.SetTileMaterial(TileType.ALLIED, Grid.inst.TileAt(g.AlliedBase));
         enemy = new GridSearch.ExpandingEntities();
         enemy.startTileIndices = g.EnemyBase;
-        enemy.h = GridSearch.EulerDistance;
+        enemy.h = GridSearch.EuclideanDistance;
         // The int overload excludes its upper bound, so Count makes every outpost a possible target.
         enemy.targetTileIndices = g.Outposts[Random.Range(0, g.Outposts.Count)];
         enemy.refreshRate = 6f;

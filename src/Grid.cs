@@ -366,13 +366,13 @@ public class Grid : MonoBehaviour
 	/// Returns a List of Tiles which lie in the line that is at the start of Tile A and continues to the end of Tile B.
 	/// </summary>
 	/// <returns>The draw.</returns>
-	/// <param name="q">Tile A.</param>
-	/// <param name="w">Tile B.</param>
-	public List<Tile> LineDraw(Tile q, Tile w)
+	/// <param name="a">Tile A.</param>
+	/// <param name="b">Tile B.</param>
+	public List<Tile> LineDraw(Tile a, Tile b)
 	{
 		// Both tiles must be non-null.
-		CubeIndex aHex = q.index;
-		CubeIndex bHex = w.index;
+		CubeIndex aHex = a.index;
+		CubeIndex bHex = b.index;
 
 		int N = Distance(aHex, bHex);
 		// The three nudges sum to zero, so x + y + z stays 0 while a sample that falls exactly on

@@ -26,7 +26,7 @@ public static class GridSearch
     /// <summary>
     /// Straight-line distance between two cube coordinates.
     /// </summary>
-    public static float EulerDistance(CubeIndex a, CubeIndex b)
+    public static float EuclideanDistance(CubeIndex a, CubeIndex b)
     {
         return Mathf.Sqrt(Mathf.Pow(a.x - b.x, 2) + Mathf.Pow(a.y - b.y, 2) + Mathf.Pow(a.z - b.z, 2));
     }

@@ -14,7 +14,7 @@ public class MorseCode : MonoBehaviour
     bool recording;
     string message = "";
 
-    public void IsReCording(bool value)
+    public void SetRecording(bool value)
     {
         recording = value;
     }

@@ -15,14 +15,14 @@ public class EndGameTests
         GridSearch.ExpandingEntities enemy = GameManager.inst.enemy;
         Tile hq = Grid.inst.TileAt(GameManager.inst.g.EnemyBase);
         Assert.Equal(new[] { hq }, enemy.territory);
-        List<Tile> free = Grid.inst.Neighbours(hq).OrderBy(n => GridSearch.EulerDistance(n.index, enemy.targetTileIndices)).ToList();
+        List<Tile> free = Grid.inst.Neighbours(hq).OrderBy(n => GridSearch.EuclideanDistance(n.index, enemy.targetTileIndices)).ToList();
         Grid.inst.SetTileMaterial(TileType.MOUNTAIN, free[0]);
         free.RemoveAll(n => n.BoardType == TileType.MOUNTAIN);
 
         Play.Run("wait 6");
         Assert.Equal(2, enemy.territory.Count);
         Tile taken = enemy.territory[1];
-        Assert.Equal(GridSearch.EulerDistance(free[0].index, enemy.targetTileIndices), GridSearch.EulerDistance(taken.index, enemy.targetTileIndices));
+        Assert.Equal(GridSearch.EuclideanDistance(free[0].index, enemy.targetTileIndices), GridSearch.EuclideanDistance(taken.index, enemy.targetTileIndices));
         Assert.Equal(TileType.ENEMY, taken.BoardType);
         Assert.Equal(taken.FogOfWar ? "Fog" : "EnemyHQ", taken.GetComponent<MeshRenderer>().material.name);
         taken.FogOfWar = false;

@@ -38,7 +38,7 @@ public class StartTests
                 foreach (Tile b in nodes.Where(b => b != a))
                 {
                     int wires = g.Wires.Count(w => w.start == a && w.end == b);
-                    if (Grid.Distance(a.index, b.index) > 6 || !g.HasMountain(a, b))
+                    if (Grid.Distance(a.index, b.index) > 6 || !g.IsLineClear(a, b))
                         Assert.Equal(0, wires);
                     else if (g.Wires.Count(w => w.end == b) < 3)
                         Assert.Equal(1, wires);
