@@ -215,7 +215,7 @@ public class GameManager : MonoBehaviour
             AlliedBase = new CubeIndex(Grid.inst.mapWidth - 1, -(Grid.inst.mapWidth - 1) - x, x);
             // Straight-line half-diagonal of the map, truncated to int. For example, 10 x 10 gives
             // sqrt(50), which becomes 7.
-            int dist = (int)Mathf.Pow((Mathf.Pow((int)Grid.inst.mapHeight/2, 2) + Mathf.Pow((int)Grid.inst.mapWidth/2, 2)),0.5f);
+            int dist = (int)Mathf.Pow((Mathf.Pow(Grid.inst.mapHeight/2, 2) + Mathf.Pow(Grid.inst.mapWidth/2, 2)),0.5f);
             EnemyBase = RandomIndexInColumn(Grid.inst.mapWidth / 2);
             // Re-rolls while the enemy base is at least dist from both other bases, so it ends up
             // nearer than dist to at least one of them.
@@ -329,8 +329,7 @@ public class GameManager : MonoBehaviour
     IEnumerator SlightDelay()
     {
         // A new AudioSource is added on each call.
-        AudioSource ass = gameObject.AddComponent<AudioSource>();
-        ass.PlayOneShot(knockyDoorBoi);
+        gameObject.AddComponent<AudioSource>().PlayOneShot(knockyDoorBoi);
         yield return new WaitForSeconds(.5f);
 
         CM.CameraMove(5);

@@ -424,27 +424,27 @@ public class Grid : MonoBehaviour
 	{
 		// Position must be an existing key or the lookup throws. A type outside 0 to 5 leaves the
 		// tile unchanged, and this overload never applies the fog material.
-		if(type == 0){
+		if(type == TileType.EMPTY){
 			grid[Position].GetComponent<MeshRenderer>().material = Empty;
 			grid[Position].BoardType = type;
 		}
-		else if(type == 1){
+		else if(type == TileType.OUTPOST){
 			grid[Position].GetComponent<MeshRenderer>().material = OutPosts;
 			grid[Position].BoardType = type;
 		}
-		else if(type == 2){
+		else if(type == TileType.ALLIED){
 			grid[Position].GetComponent<MeshRenderer>().material = AlliesHQ;
 			grid[Position].BoardType = type;
 		}
-		else if(type == 3){
+		else if(type == TileType.ENEMY){
 			grid[Position].GetComponent<MeshRenderer>().material = EnemyHQ;
 			grid[Position].BoardType = type;
 		}
-		else if(type == 4){
+		else if(type == TileType.PLAYER){
 			grid[Position].GetComponent<MeshRenderer>().material = CurrentOffice;
 			grid[Position].BoardType = type;
 		}
-		else if(type == 5){
+		else if(type == TileType.MOUNTAIN){
 			grid[Position].GetComponent<MeshRenderer>().material = Mountains;
 			grid[Position].BoardType = type;
 		}
@@ -460,27 +460,27 @@ public class Grid : MonoBehaviour
 	{
 		if(tile == null) return;
 
-		if(type == 0){
+		if(type == TileType.EMPTY){
 			tile.GetComponent<MeshRenderer>().material = Empty;
 			tile.BoardType = type;
 		}
-		else if(type == 1){
+		else if(type == TileType.OUTPOST){
 			tile.GetComponent<MeshRenderer>().material = OutPosts;
 			tile.BoardType = type;
 		}
-		else if(type == 2){
+		else if(type == TileType.ALLIED){
 			tile.GetComponent<MeshRenderer>().material = AlliesHQ;
 			tile.BoardType = type;
 		}
-		else if(type == 3){
+		else if(type == TileType.ENEMY){
 			tile.GetComponent<MeshRenderer>().material = EnemyHQ;
 			tile.BoardType = type;
 		}
-		else if(type == 4){
+		else if(type == TileType.PLAYER){
 			tile.GetComponent<MeshRenderer>().material = CurrentOffice;
 			tile.BoardType = type;
 		}
-		else if(type == 5){
+		else if(type == TileType.MOUNTAIN){
 			tile.GetComponent<MeshRenderer>().material = Mountains;
 			tile.BoardType = type;
 		}
@@ -821,7 +821,7 @@ public class Grid : MonoBehaviour
 			lineRenderer.material = lineMaterial;
 			
 			// The loop below writes indices 0 through 6, so the count must be at least 7.
-			lineRenderer.positionCount = (7);
+			lineRenderer.positionCount = 7;
 
 			
 			for (int i = 0; i <= 6; ++i)

@@ -24,110 +24,110 @@ public class StringToMorse : MonoBehaviour {
                     str += "#";
                     break;
                 case 'a':
-                    str += $"• −";
+                    str += "• −";
                     break;
                 case 'b':
-                    str += $"− • • •";
+                    str += "− • • •";
                     break;
                 case 'c':
-                    str += $"− • − •";
+                    str += "− • − •";
                     break;
                 case 'd':
-                    str += $"− • •";
+                    str += "− • •";
                     break;
                 case 'e':
-                    str += $"•";
+                    str += "•";
                     break;
                 case 'f':
-                    str += $"• • − •";
+                    str += "• • − •";
                     break;
                 case 'g':
-                    str += $"− − •";
+                    str += "− − •";
                     break;
                 case 'h':
-                    str += $"• • • •";
+                    str += "• • • •";
                     break;
                 case 'i':
-                    str += $"• •";
+                    str += "• •";
                     break;
                 case 'j':
-                    str += $"• − − −";
+                    str += "• − − −";
                     break;
                 case 'k':
-                    str += $"− • −";
+                    str += "− • −";
                     break;
                 case 'l':
-                    str += $"• − • •";
+                    str += "• − • •";
                     break;
                 case 'm':
-                    str += $"− −";
+                    str += "− −";
                     break;
                 case 'n':
-                    str += $"− •";
+                    str += "− •";
                     break;
                 case 'o':
-                    str += $"− − −";
+                    str += "− − −";
                     break;
                 case 'p':
-                    str += $"• − − •";
+                    str += "• − − •";
                     break;
                 case 'q':
-                    str += $"− − • −";
+                    str += "− − • −";
                     break;
                 case 'r':
-                    str += $"• − •";
+                    str += "• − •";
                     break;
                 case 's':
-                    str += $"• • •";
+                    str += "• • •";
                     break;
                 case 't':
-                    str += $"−";
+                    str += "−";
                     break;
                 case 'u':
-                    str += $"• • −";
+                    str += "• • −";
                     break;
                 case 'v':
-                    str += $"• • • −";
+                    str += "• • • −";
                     break;
                 case 'w':
-                    str += $"• − −";
+                    str += "• − −";
                     break;
                 case 'x':
-                    str += $"− • • −";
+                    str += "− • • −";
                     break;
                 case 'y':
-                    str += $"− • − −";
+                    str += "− • − −";
                     break;
                 case 'z':
-                    str += $"− − • •";
+                    str += "− − • •";
                     break;
                 case '.':
-                    str += $"• − • − • −";
+                    str += "• − • − • −";
                     break;
                 case ',':
-                    str += $"− − • • − −";
+                    str += "− − • • − −";
                     break;
                 case ':':
-                    str += $"− − − • • •";
+                    str += "− − − • • •";
                     break;
                 case '?':
-                    str += $"• • − − • •";
+                    str += "• • − − • •";
                     break;
                 case '\'':
-                    str += $"• − − − − •";
+                    str += "• − − − − •";
                     break;
                 case '"':
-                    str += $"• − • • − •";
+                    str += "• − • • − •";
                     break;
                 // Two spaces plus the three that follow every character make a five-space gap
                 // between words.
                 case ' ':
-                    str += $"  ";
+                    str += "  ";
                     break;
             }
             // Repeated string concatenation copies the whole result for each character, so time
             // grows with the square of the input length.
-            str += $"   ";
+            str += "   ";
         }
         return str;
     }
